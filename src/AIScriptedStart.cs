@@ -51,10 +51,10 @@ public class AIScriptedStart : MonoBehaviour
         if(startWaiting)
         {
             waitTimer -= Time.deltaTime;
-            if (waitTimer <= 0)
+            if (waitTimer <= 0 && !hasPlayed)
             {
-                // Once the wait runs out this calls PushButton every frame.
                 panel.PushButton();
+                hasPlayed = true;
             }
             
         }

@@ -34,8 +34,8 @@ public class BasicBasicDoor : MonoBehaviour {
         }
         else if(GetComponent<BoxCollider>() != null)
         {
-            // Bounds are already in world space and are scaled again here by the local x scale.
-            endPosition += transform.right * transform.localScale.x * GetComponent<BoxCollider>().bounds.size.x;
+            // Bounds are already in world space, so their width is used as it is.
+            endPosition += transform.right * GetComponent<BoxCollider>().bounds.size.x;
         }
         else
         {

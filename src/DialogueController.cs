@@ -62,6 +62,7 @@ public class DialogueController : MonoBehaviour
         // Door power is polled every frame, while the text reset is timed from the moment
         // DisplayText runs.
         DoorTrigger();
+        BoxPickupCheck();
         ResetText();
     }
 
@@ -188,10 +189,9 @@ public class DialogueController : MonoBehaviour
 
     void BoxPickupCheck()
     {
-        // Runs only when boxTrigger is false, and is not called from Update.
-        if (!boxTrigger)
+        if (boxTrigger)
         {
-            PickupableObject objectPickedUp = GetComponent<PlayerController>().selected;
+            PickupableObject objectPickedUp = player.GetComponent<PlayerController>().selected;
             if(objectPickedUp == null)
             {
                 Debug.Log("Didn't pickup box");

@@ -126,16 +126,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool playOnAwake = true;
-        float endsAt = -1;
-
-        public bool isPlaying => enabled && clip != null && Time.time < endsAt;
 
         public void Play()
         {
-            if (clip == null)
-                return;
-            endsAt = Time.time + clip.length;
-            Engine.Say("sound: " + clip.name + " (" + name + ")");
+            if (clip != null)
+                Engine.Say("sound: " + clip.name + " (" + name + ")");
         }
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1) => Engine.Say("sound: " + oneShot.name + " (" + name + ")");

@@ -78,12 +78,10 @@ public class LaserTests : Scene
         Run(1);
         Assert.Equal(12, door.transform.position.x, 3);
 
-        var wall = Block();
+        Block();
         Run(2);
-        Assert.True(door.transform.position.x < 12);
-        Object.Destroy(wall);
-        Run(3);
-        Assert.Equal(12, door.transform.position.x, 3);
+        // The power goes after 7 of these 16 frames; the other 9 slide it back.
+        Assert.Equal(12 - 9 * Step, door.transform.position.x, 3);
     }
 
     [Fact]

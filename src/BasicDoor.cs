@@ -40,9 +40,9 @@ public class BasicDoor : MonoBehaviour
             transform.position = startPos.transform.position;
             lerpTimer += Time.deltaTime * speed;
             transform.position = Vector3.Lerp(startPos.position, endPos.position, lerpTimer);
-            // The move stops at lerp 0.5, i.e. halfway, then snaps to the end. With speed 1 and a
-            // start of 0.1, that is about 0.4 seconds.
-            if(lerpTimer >= 0.5)
+            // The move ends at lerp 1, i.e. at the end. With speed 1 and a start of 0.1, that is
+            // about 0.9 seconds.
+            if(lerpTimer >= 1)
             {
                 transform.position = endPos.transform.position;
                 lerpTimer = startLerpTimer;
@@ -63,7 +63,7 @@ public class BasicDoor : MonoBehaviour
             // A close that begins during an opening only happens after the opening finishes,
             // because hasDone is still false until then.
             transform.position = Vector3.Lerp(endPos.position, startPos.position, lerpTimer);
-            if (lerpTimer >= 0.5)
+            if (lerpTimer >= 1)
             {
                 transform.position = startPos.transform.position;
                 lerpTimer = startLerpTimer;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7 to 12 and 16 to 19: the intro and the room's small behaviours.</summary>
+/// <summary>The intro and the room's small behaviours.</summary>
 public class IntroTests : Scene
 {
     static DialogueController Dialogue(GameObject go, string line)

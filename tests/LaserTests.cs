@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 6: the laser chain and what its power drives.</summary>
+/// <summary>The laser chain and what its power drives.</summary>
 public class LaserTests : Scene
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13 to 15: footsteps, the gravity swap and carrying boxes.</summary>
+/// <summary>Footsteps, the gravity swap and carrying boxes.</summary>
 public class PlayerTests : Scene
 {
     static GameObject Box(float z)

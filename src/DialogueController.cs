@@ -32,7 +32,6 @@ public class DialogueController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        AudioSource audioSource = GetComponent<AudioSource>();
         // Takes the first CharacterController found as the player, and the scene must contain a
         // "TextInGame" Text.
         player = FindObjectOfType<CharacterController>().gameObject;

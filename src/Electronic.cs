@@ -51,7 +51,7 @@ public class Electronic : MonoBehaviour {
 		laserHitPoint = hitPoint;
 
 		if (ValueHolder.Instance != null && ValueHolder.Instance.electronicParticleEffect != null && particleEffectObject == null) {
-			particleEffectObject = (GameObject)Instantiate(ValueHolder.Instance.electronicParticleEffect);
+			particleEffectObject = Instantiate(ValueHolder.Instance.electronicParticleEffect);
 		}
 		if (particleEffectObject != null) {
 			particleEffectObject.transform.position = hitPoint;

@@ -16,13 +16,12 @@ public class ElectronicForcefield : Electronic {
 		// The beam goes on in the sender's facing direction, starting from where it struck this
 		// forcefield.
 		Vector3 direction = sender.transform.forward;
-		Vector3 position = hitPoint;
 
 		// Only a beam whose sender material colour matches materialToMatch passes through; a
 		// missing materialToMatch lets every colour through. Otherwise the line ends at the hit
 		// point.
 		if (materialToMatch == null || parent.myMat.color == materialToMatch.color) {
-			SendElectricPulse(position, direction);
+			SendElectricPulse(hitPoint, direction);
 		} else {
 			UpdateLineRenderer(Vector3.zero, hitPoint);
 		}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AIScriptedStart : MonoBehaviour
 {
-    int i;
+    int finishExits;
 
     PickupableObject pickup;
     bool canDo;
@@ -21,7 +21,7 @@ public class AIScriptedStart : MonoBehaviour
     void Start()
     {
         pickup = FindObjectOfType<PickupableObject>();
-        i = 0;
+        finishExits = 0;
         agent = GetComponent<NavMeshAgent>();
         controlPanel = GameObject.Find("ControlPanelTransform");
         doorTran = GameObject.Find("DoorTransform");
@@ -63,10 +63,10 @@ public class AIScriptedStart : MonoBehaviour
     {
         if(other.gameObject.tag == "Finish")
         {
-            i++;
+            finishExits++;
             // Counts exits, not distinct triggers, so leaving the same "Finish" trigger twice also
             // qualifies.
-            if(i >= 2)
+            if(finishExits >= 2)
             {
                 canDo = true;
             }

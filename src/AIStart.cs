@@ -8,10 +8,10 @@ public class AIStart : MonoBehaviour
     NavMeshAgent agent;
     public Transform pos1, pos2, pos3;
     ScriptedSequence sequence;
-    bool doONce, alsodoonce;
+    bool secondMoveDone, thirdMoveDone;
     MeshRenderer rend;
     SphereCollider col;
-    bool firstmovedone, justStarted;
+    bool firstMoveDone, justStarted;
     private float firstTimer = 2;
     private float secondTimer = 2;
     private float firstMoveTimer = 5;
@@ -42,10 +42,10 @@ public class AIStart : MonoBehaviour
             firstMoveTimer -= Time.deltaTime;
             // The flag keeps SetDestination from being reissued every frame while the timers keep
             // counting down.
-            if (!firstmovedone)
+            if (!firstMoveDone)
             {
                 agent.SetDestination(pos1.position);
-                firstmovedone = true;
+                firstMoveDone = true;
             }
         }
         
@@ -57,20 +57,20 @@ public class AIStart : MonoBehaviour
             if(firstTimer <= 0)
             {
                 secondMoveTimer -= Time.deltaTime;
-                if (!doONce)
+                if (!secondMoveDone)
                 {
                     agent.SetDestination(pos2.transform.position);
-                    doONce = true;
+                    secondMoveDone = true;
                 }
             }
             
         }
         if(sequence.hasMoved)
         {
-            if (!alsodoonce)
+            if (!thirdMoveDone)
             {
                 agent.SetDestination(pos3.transform.position);
-                alsodoonce = true;
+                thirdMoveDone = true;
             }
             secondTimer -= Time.deltaTime;
             if(secondTimer <= 0)
